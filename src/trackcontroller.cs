@@ -39,12 +39,12 @@ public class trackcontroller : MonoBehaviour
         }
         if (other.gameObject.CompareTag("Bonus"))
         {
-            // Adds 20 coins, storing the sum under "Coins" and again under "tCoins"; 100 becomes
-            // 120.
+            // Adds 20 coins, storing the sum under "Coins" and again under "totalcoins", where the
+            // garage reads its balance; 100 becomes 120.
             PlayerPrefs.SetInt("Coins", gm.totalcoins + 20);
             gm.totalcoins = PlayerPrefs.GetInt("Coins");
             other.gameObject.SetActive(false);
-            PlayerPrefs.SetInt("tCoins", gm.totalcoins);
+            PlayerPrefs.SetInt("totalcoins", gm.totalcoins);
             gm.bonus.SetActive(true);
             gm.coinsound.SetActive(true);
             Invoke("Falser", 2f);
