@@ -42,10 +42,10 @@ public static class Host
         return go;
     }
 
-    /// <summary>Fills each GameObject field with an object of the field's name, and each Text field with a label.</summary>
+    /// <summary>Fills each GameObject field the script declares with an object of the field's name, and each Text field with a label.</summary>
     static void Wire(MonoBehaviour script, params string[] shown)
     {
-        foreach (var field in script.GetType().GetFields())
+        foreach (var field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
             if (field.FieldType == typeof(GameObject))
                 field.SetValue(script, Make(field.Name, shown.Contains(field.Name)));
             else if (field.FieldType == typeof(Text))
