@@ -136,5 +136,5 @@ public static class Host
     /// <summary>The active objects by name, each with its position unless at the origin, and each Text's text.</summary>
     public static string State() => string.Join(", ", SceneManager.objects.Where(o => o.activeSelf).Select(o =>
         o.name + (o.transform.position.Equals(new Vector3()) ? "" : " " + o.transform.position)
-        + (o.GetComponent<Text>() == null ? "" : " \"" + o.GetComponent<Text>().text + "\"")));
+        + (o.GetComponent<Text>() is Text label ? " \"" + label.text + "\"" : "")));
 }
