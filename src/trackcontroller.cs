@@ -33,7 +33,7 @@ public class trackcontroller : MonoBehaviour
         }
         if (other.gameObject.CompareTag("to13") )
         {
-            gm.Tracks[1].transform.position = gm.Tracks[0].transform.position;
+            gm.Tracks[1].transform.position = gm.Tracks[0].transform.position + new Vector3(0, 0, -3525);
             other.gameObject.SetActive(false);
             Invoke("OnOf", 2f);
         }

@@ -150,7 +150,7 @@ public class JobTests
         Assert.Equal(tracks[1].transform.position.z - 3525, tracks[0].transform.position.z);
         Assert.False(Shown("trigger to14"));
         Host.Run("trigger to13");
-        Assert.Equal(tracks[0].transform.position, tracks[1].transform.position);
+        Assert.Equal(tracks[0].transform.position.z - 3525, tracks[1].transform.position.z);
         Assert.False(Shown("trigger to13"));
         Host.Run("wait 1.9");
         Assert.False(Shown("trigger to13"));
