@@ -5,9 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 // One class, so xunit runs these one at a time: the engine's state is static.
-public class JobTests
+public class GameTests
 {
-    public JobTests()
+    public GameTests()
     {
         File.Delete(PlayerPrefs.file);
         Time.timeScale = 1;
